@@ -446,11 +446,12 @@ namespace PSTConverterWizard {
                 }
                 
                 // The console log is opened in Notepad only if the file exists. A missing log is
-                // skipped without any message.
+                // skipped without any message. The path is quoted so that no backslash or space
+                // is taken apart on its way to Notepad.
                 string logfile = (c741d519d6563b1e306b99092043a99b0 + "\\Log\\ConsoleLog.txt");
                 
                 if ((System.IO.File.Exists(logfile) == true)) {
-                    System.Diagnostics.Process __ = System.Diagnostics.Process.Start("notepad", logfile);
+                    System.Diagnostics.Process __ = System.Diagnostics.Process.Start("notepad", "\"" + logfile + "\"");
                 }
             }
             
