@@ -26,6 +26,7 @@ namespace Tests {
         // Each run of the tests names its folders anew, so that no run sees an earlier one's mail.
         static readonly string RunId = DateTime.Now.ToString("MMddHHmmss");
         static readonly string LogFile = Path.Combine(Application.StartupPath, "Log", "ConsoleLog.txt");
+        static readonly string SessionLogFile = Path.Combine(Application.StartupPath, "Output", "import_log.txt");
         readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "uploader-tests", Guid.NewGuid().ToString("N"))).FullName;
 
         // Writes an MBOX file holding one message per subject.
@@ -38,10 +39,10 @@ namespace Tests {
         }
 
         // Work.mbox with the subfolder directory Work.mbox.sbd (Projects and its .msf index), and Home.mbox.
-        string[] TwoFiles(string prefix) {
-            Mbox("Work.mbox.sbd/Projects", prefix + "p1");
+        string[] TwoFiles() {
+            Mbox("Work.mbox.sbd/Projects", "p1");
             File.WriteAllText(Path.Combine(dir, "Work.mbox.sbd", "Projects.msf"), "index");
-            return new[] { Mbox("Work.mbox", prefix + "w1", prefix + "w2"), Mbox("Home.mbox", prefix + "h1") };
+            return new[] { Mbox("Work.mbox", "w1", "w2"), Mbox("Home.mbox", "h1") };
         }
 
         // Shows the window, fills it, lists the files as the Add button does and clicks Start; a
@@ -91,12 +92,83 @@ namespace Tests {
         [Fact]
         public void UploadsThroughTheAsposeClient() {
             string folder = "Aspose" + RunId;
-            List<string> dialogs = Run(folder, 0, TwoFiles(""));
+            List<string> dialogs = Run(folder, 0, TwoFiles());
             Assert.Equal(new[] { "w1", "w2" }, Subjects(folder + "\\Work"));
             Assert.Equal(new[] { "p1" }, Subjects(folder + "\\Work\\Projects"));
             Assert.Equal(new[] { "h1" }, Subjects(folder + "\\Home"));
             Assert.Contains(Completed, Log());
             Assert.Equal(new[] { Summary + folder, Reminder }, dialogs);
+        }
+
+        [Fact]
+        public void UploadsThroughTheMailBeeClientWithTheSessionLog() {
+            string folder = "MailBee" + RunId;
+            File.Delete(SessionLogFile);
+            List<string> dialogs = Run(folder, 1, TwoFiles(), window => window.sessionLogBox.Checked = true);
+            Assert.Equal(new[] { "w1", "w2" }, Subjects(folder + "\\Work"));
+            Assert.Equal(new[] { "p1" }, Subjects(folder + "\\Work\\Projects"));
+            Assert.Equal(new[] { "h1" }, Subjects(folder + "\\Home"));
+            Assert.Contains(Completed, Log());
+            Assert.Equal(new[] { Summary + folder, Reminder }, dialogs);
+            Assert.Contains("APPEND \"" + folder + "\\\\Home\"", File.ReadAllText(SessionLogFile));
+        }
+
+        [Fact]
+        public void TheSslClientIsRefusedForWantOfALicence() {
+            string folder = "Ssl" + RunId;
+            List<string> dialogs = Run(folder, 0, TwoFiles(), window => window.c21af53bea48ce05a1f84054553c2d121.Checked = true);
+            Assert.Equal(new[] { Caption + ": This feature requires license!" }, dialogs);
+            Assert.Throws<FolderNotFoundException>(() => Subjects(folder + "\\Work"));
+            Assert.Empty(Log());
+        }
+
+        [Fact]
+        public void CancelDuringTheFirstFileStopsBeforeTheSecond() {
+            string folder = "Cancel" + RunId;
+            List<string> dialogs = Run(folder, 0, TwoFiles(), window =>
+                window.cb3a2e9ec4dd0ec6f262f09faec175cb7.TextChanged += (sender, e) => window.cancelButton.PerformClick());
+            Assert.Equal(new[] { "w1", "w2" }, Subjects(folder + "\\Work"));
+            Assert.Throws<FolderNotFoundException>(() => Subjects(folder + "\\Home"));
+            Assert.Contains("Cancel migrating files", Log());
+            Assert.StartsWith(Caption + ": Migration Process Cancelled!", dialogs[0]);
+        }
+
+        // The folder rules.
+        [Fact]
+        public void TheNoFolderBoxUploadsIntoTheInbox() {
+            string subject = "Inbox" + RunId;
+            Run("", 0, new[] { Mbox("Inbox.mbox", subject) }, window => window.c75980b87e1cbebc038be92c7b3dcf45c.Checked = true);
+            Assert.Contains(subject, Subjects("INBOX"));
+            Assert.Contains(Completed, Log());
+        }
+
+        [Fact]
+        public void ProviderCode29UploadsStraightIntoTheTypedFolder() {
+            string folder = "Code29" + RunId;
+            Run(folder, 1, TwoFiles(), window => window.providerBox.SelectedIndex = 4);
+            Assert.Equal(new[] { "w1", "w2", "h1" }, Subjects(folder));
+            Assert.Throws<FolderNotFoundException>(() => Subjects(folder + "\\Work"));
+        }
+
+        [Fact]
+        public void ASecondRunIntoFoldersThatExistDoesNotFail() {
+            string folder = "Again" + RunId;
+            string[] files = TwoFiles();
+            Run(folder, 1, files);
+            List<string> dialogs = Run(folder, 0, files);
+            Assert.Equal(new[] { "w1", "w2", "w1", "w2" }, Subjects(folder + "\\Work"));
+            Assert.Equal(new[] { "p1", "p1" }, Subjects(folder + "\\Work\\Projects"));
+            Assert.Equal(new[] { Summary + folder, Reminder }, dialogs);
+        }
+
+        // A wrong password ends the run in the error dialog, which has no caption, through either client.
+        [Fact]
+        public void AWrongPasswordEndsInTheErrorDialog() {
+            foreach (int client in new[] { 1, 0 }) {
+                List<string> dialogs = Run("Wrong" + RunId, client, TwoFiles(), null, "wrong");
+                Assert.StartsWith(": ", Assert.Single(dialogs));
+                Assert.DoesNotContain(Completed, Log());
+            }
         }
     }
 }
