@@ -4,8 +4,9 @@
 set -e
 dir=${IMAP_DIR:-/tmp/uploader-imap}
 if [ -f "$dir/run/master.pid" ]; then
-    kill "$(cat "$dir/run/master.pid")" 2>/dev/null || true
-    sleep 1
+    pid=$(cat "$dir/run/master.pid")
+    kill "$pid" 2>/dev/null || true
+    while kill -0 "$pid" 2>/dev/null; do sleep 0.2; done
 fi
 rm -rf "$dir"
 mkdir -p "$dir/run" "$dir/state" "$dir/mail"
