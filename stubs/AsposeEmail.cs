@@ -4,6 +4,7 @@ using System;
 using MailKit;
 using MailKit.Security;
 using MimeKit;
+using StandIns;
 
 namespace Aspose.Email.Clients.Exchange { }
 
@@ -50,7 +51,7 @@ namespace Aspose.Email.Clients.Imap {
         }
 
         public void CreateFolder(string folderName) {
-            Session.GetFolder(Session.PersonalNamespaces[0]).Create(folderName, true);
+            StandIn.CreateFolder(Session, folderName);
         }
 
         public void AppendMessage(string folderName, MimeMessage message) {

@@ -27,7 +27,7 @@ namespace Chilkat {
         }
 
         public bool CreateMailbox(string mailbox) {
-            return StandIn.Try(() => client.GetFolder(client.PersonalNamespaces[0]).Create(mailbox, true));
+            return StandIn.Try(() => StandIn.CreateFolder(client, mailbox));
         }
 
         public bool AppendMail(string mailbox, MimeMessage email) {

@@ -76,7 +76,7 @@ namespace MailBee.ImapMail {
         }
 
         public bool CreateFolder(string folderName) {
-            return StandIn.Try(() => client.GetFolder(client.PersonalNamespaces[0]).Create(folderName, true));
+            return StandIn.Try(() => StandIn.CreateFolder(client, folderName));
         }
 
         public bool UploadMessage(MimeMessage message, string folderName) {
