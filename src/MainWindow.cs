@@ -118,11 +118,15 @@ namespace PSTConverterWizard {
                                         // of the form can use them during the transfer.
                                         cbed4dfb92891e12d43c2981caea5bb31 = imap;
                                         ce567cdb4601176d86b777b179d86ebe5 = srcMboxFiles[i].ToString();
-                                        this.ReadFolderStructure(21, null, createfolder, srcMboxFiles[i].ToString(), "", cb3a2e9ec4dd0ec6f262f09faec175cb7, null, imap, null);
                                         try {
-                                            imap.Disconnect();
+                                            this.ReadFolderStructure(21, null, createfolder, srcMboxFiles[i].ToString(), "", cb3a2e9ec4dd0ec6f262f09faec175cb7, null, imap, null);
                                         }
-                                        catch {
+                                        finally {
+                                            try {
+                                                imap.Disconnect();
+                                            }
+                                            catch {
+                                            }
                                         }
                                     }
                                     
@@ -161,6 +165,9 @@ namespace PSTConverterWizard {
                                         c938d62c200ad62ab648d743ee475f398();
                                         return;
                                     }
+                                }
+                                else {
+                                    imap.Disconnect();
                                 }
                             }
                         }
@@ -285,22 +292,26 @@ namespace PSTConverterWizard {
                                 }
                             }
                             ce567cdb4601176d86b777b179d86ebe5 = srcMboxFiles[i].ToString();
-                            this.ReadFolderStructure(21, null, createfolder, srcMboxFiles[i].ToString(), "", cb3a2e9ec4dd0ec6f262f09faec175cb7, asposeClient, null, imapClient);
                             try {
-                                // c4e98bc7b58f934d5d2116b268d26fcab is read again here, so it has
-                                // to keep the same value it had when the client was chosen.
-                                // Otherwise the wrong client gets disposed, and the resulting
-                                // exception is swallowed.
-                                if ((c4e98bc7b58f934d5d2116b268d26fcab == 0)) {
-                                    asposeClient.Dispose();
+                                this.ReadFolderStructure(21, null, createfolder, srcMboxFiles[i].ToString(), "", cb3a2e9ec4dd0ec6f262f09faec175cb7, asposeClient, null, imapClient);
+                            }
+                            finally {
+                                try {
+                                    // c4e98bc7b58f934d5d2116b268d26fcab is read again here, so it has
+                                    // to keep the same value it had when the client was chosen.
+                                    // Otherwise the wrong client gets disposed, and the resulting
+                                    // exception is swallowed.
+                                    if ((c4e98bc7b58f934d5d2116b268d26fcab == 0)) {
+                                        asposeClient.Dispose();
+                                    }
+                                    
+                                    else {
+                                        bool __ = imapClient.Disconnect();
+                                    }
                                 }
                                 
-                                else {
-                                    bool __ = imapClient.Disconnect();
+                                catch {
                                 }
-                            }
-                            
-                            catch {
                             }
                         }
                     }
