@@ -33,13 +33,13 @@ namespace PSTConverterWizard {
                                 success = imap.UnlockComponent("CHILKAT_UNLOCK_CODE");
                                 if ((success != true)) {
                                     val = MessageBoxButtons.OK;
-                                    var ___ = System.Windows.Forms.MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Hand);
+                                    MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Hand);
                                     return;
                                 }
                             }
                             catch {
                                 val = MessageBoxButtons.OK;
-                                var ___ = System.Windows.Forms.MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Hand);
+                                MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Hand);
                                 return;
                             }
                             imap.Ssl = true;
@@ -142,20 +142,20 @@ namespace PSTConverterWizard {
 "e. SSL port looks to be either blocked or not accepting connections in your netw" +
 "ork. Therefore taking the export backup with IMMI will not be successful. Pleas" +
 "e try with some other mail client (to export mbox to IMAP)";
-                                            var _ = System.Windows.Forms.MessageBox.Show(error, this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
-                                            var __ = System.Diagnostics.Process.Start("https://www.vendor-help.example/articles/migrate-mail-account");
+                                            MessageBox.Show(error, this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
+                                            Process.Start("https://www.vendor-help.example/articles/migrate-mail-account");
                                         }
                                         
                                         else if ((ca028ccb767d0ae7edd988b9dacb4400b == 15)) {
-                                            var __ = System.Windows.Forms.MessageBox.Show("Your mail server doesn\'t support IMAP emails.Hence Conversion Session is ended here" +
+                                            MessageBox.Show("Your mail server doesn\'t support IMAP emails.Hence Conversion Session is ended here" +
 ".Would you like to see other methods to proceed with this server mailbox ?", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
-                                            var ____ = System.Diagnostics.Process.Start("https://www.vendor-help.example/articles/access-imap-server");
+                                            Process.Start("https://www.vendor-help.example/articles/access-imap-server");
                                         }
                                         
                                         else if (((ca028ccb767d0ae7edd988b9dacb4400b == 29) 
                                                     || ((ca028ccb767d0ae7edd988b9dacb4400b == 30) 
                                                     || (ca028ccb767d0ae7edd988b9dacb4400b == 27)))) {
-                                            var __ = System.Windows.Forms.MessageBox.Show("Entered username or password could be incorrect.Please try again with correct a" +
+                                            MessageBox.Show("Entered username or password could be incorrect.Please try again with correct a" +
 "ccount credentials.", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
                                         }
                                         
@@ -261,7 +261,7 @@ namespace PSTConverterWizard {
                                                 // CreateFolder is ignored.
                                                 MailBee.ImapMail.FolderCollection folders = imapClient.DownloadFolders(false, null, createfolder);
                                                 if ((folders.Count == 0)) {
-                                                    bool __ = imapClient.CreateFolder(createfolder);
+                                                    imapClient.CreateFolder(createfolder);
                                                 }
                                             }
                                             
@@ -306,7 +306,7 @@ namespace PSTConverterWizard {
                                     }
                                     
                                     else {
-                                        bool __ = imapClient.Disconnect();
+                                        imapClient.Disconnect();
                                     }
                                 }
                                 
@@ -317,7 +317,7 @@ namespace PSTConverterWizard {
                     }
                     
                     catch (System.Exception ex1) {
-                        System.Windows.Forms.DialogResult _ = System.Windows.Forms.MessageBox.Show(ex1.Message);
+                        MessageBox.Show(ex1.Message);
                         c938d62c200ad62ab648d743ee475f398();
                         return;
                     }
@@ -450,10 +450,10 @@ namespace PSTConverterWizard {
                 // c938d62c200ad62ab648d743ee475f398 runs before the summary dialog, and it also
                 // runs on every early exit that reports an error.
                 c938d62c200ad62ab648d743ee475f398();
-                System.Windows.Forms.DialogResult _1 = MainWindow.TopMostMessageBox.Show(message, this.c0ecb558eb083c33fbd5772779460c6a6);
+                TopMostMessageBox.Show(message, this.c0ecb558eb083c33fbd5772779460c6a6);
                 if ((cac095892aca604041b505806a627862e == true)) {
                     message = "Kindly activate your license";
-                    System.Windows.Forms.DialogResult ____ = MainWindow.TopMostMessageBox.Show(message, this.c0ecb558eb083c33fbd5772779460c6a6);
+                    TopMostMessageBox.Show(message, this.c0ecb558eb083c33fbd5772779460c6a6);
                 }
                 
                 // The console log is opened in Notepad only if the file exists. A missing log is
@@ -462,7 +462,7 @@ namespace PSTConverterWizard {
                 string logfile = (c741d519d6563b1e306b99092043a99b0 + "\\Log\\ConsoleLog.txt");
                 
                 if ((System.IO.File.Exists(logfile) == true)) {
-                    System.Diagnostics.Process __ = System.Diagnostics.Process.Start("notepad", "\"" + logfile + "\"");
+                    Process.Start("notepad", "\"" + logfile + "\"");
                 }
             }
             
