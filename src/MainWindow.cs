@@ -432,15 +432,11 @@ namespace PSTConverterWizard {
                     // Logging failures are swallowed so that they cannot block the summary dialog.
                     c21caf4cfe2d9737097acbe61a9f34969(logmsg);
                     if ((ccbc7ab2c7236a01b612275f24e1a0211 == true)) {
-                        string[] __ = new string[1];
-                        __[0] = "Cancel migrating files";
-                        c21caf4cfe2d9737097acbe61a9f34969(string.Concat(__));
+                        c21caf4cfe2d9737097acbe61a9f34969("Cancel migrating files");
                     }
                     
                     else {
-                        string[] _ = new string[1];
-                        _[0] = "Completed successfully migrating files";
-                        c21caf4cfe2d9737097acbe61a9f34969(string.Concat(_));
+                        c21caf4cfe2d9737097acbe61a9f34969("Completed successfully migrating files");
                     }
                 }
                 
