@@ -70,8 +70,7 @@ namespace PSTConverterWizard {
                                         exportfoldername = exportfoldername.Replace(".mbox", "");
                                     }
                                     
-                                    string createfolder = this.c0e0c1b70ab917e6a4d4968c8187cfb89.Text.ToString();
-                                    string exportfolder = string.Empty;
+                                    string createfolder = this.c0e0c1b70ab917e6a4d4968c8187cfb89.Text;
                                     
                                     try {
                                         if ((c75980b87e1cbebc038be92c7b3dcf45c.Checked == false)) {
@@ -89,7 +88,7 @@ namespace PSTConverterWizard {
                                                 // c18495088063d29704fb3d4fa7b5a6de0 stays set for
                                                 // the rest of the run.
                                                 if ((success == false)) {
-                                                    createfolder = ("INBOX\\" + this.c0e0c1b70ab917e6a4d4968c8187cfb89.Text.ToString());
+                                                    createfolder = ("INBOX\\" + this.c0e0c1b70ab917e6a4d4968c8187cfb89.Text);
                                                     success = imap.CreateMailbox(createfolder);
                                                     if ((success == true)) {
                                                         c390041a30ffe0e42fab1267fa7e97f0c(createfolder);
@@ -169,8 +168,7 @@ namespace PSTConverterWizard {
                         }
                         
                         else {
-                            string createfolder = c0e0c1b70ab917e6a4d4968c8187cfb89.Text.ToString();
-                            string exportfolder = string.Empty;
+                            string createfolder = c0e0c1b70ab917e6a4d4968c8187cfb89.Text;
                             Aspose.Email.Clients.Imap.ImapClient asposeClient = null;
                             MailBee.ImapMail.Imap imapClient = new MailBee.ImapMail.Imap();
                             
