@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using Aspose.Email.Clients;
-using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Imap;
 
 namespace PSTConverterWizard {

@@ -6,8 +6,6 @@ using MailKit.Security;
 using MimeKit;
 using StandIns;
 
-namespace Aspose.Email.Clients.Exchange { }
-
 namespace Aspose.Email.Clients.Imap {
     public class ImapClient : IDisposable {
         private readonly MailKit.Net.Imap.ImapClient client = new MailKit.Net.Imap.ImapClient();
