@@ -22,6 +22,7 @@ namespace PSTConverterWizard {
                         if ((c21af53bea48ce05a1f84054553c2d121.Checked == true)) {
                             Chilkat.Imap imap;
                             bool success;
+                            System.Windows.Forms.MessageBoxButtons val;
                             try {
                                 imap = new Chilkat.Imap();
                                 // A failed unlock, or an exception from creating or unlocking the
@@ -30,12 +31,14 @@ namespace PSTConverterWizard {
                                 // are all skipped on that return.
                                 success = imap.UnlockComponent("CHILKAT_UNLOCK_CODE");
                                 if ((success != true)) {
-                                    MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                    val = MessageBoxButtons.OK;
+                                    var ___ = System.Windows.Forms.MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Hand);
                                     return;
                                 }
                             }
                             catch {
-                                MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                val = MessageBoxButtons.OK;
+                                var ___ = System.Windows.Forms.MessageBox.Show("This feature requires license!", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Hand);
                                 return;
                             }
                             imap.Ssl = true;
@@ -126,6 +129,7 @@ namespace PSTConverterWizard {
                                     }
                                     
                                     else {
+                                        val = MessageBoxButtons.OK;
                                         // These dialogs depend on the mail-provider selection
                                         // code. For selections 13 and 28, a help page also opens
                                         // in the default browser. Any other code shows no dialog
@@ -136,13 +140,13 @@ namespace PSTConverterWizard {
 "e. SSL port looks to be either blocked or not accepting connections in your netw" +
 "ork. Therefore taking the export backup with IMMI will not be successful. Pleas" +
 "e try with some other mail client (to export mbox to IMAP)";
-                                            MessageBox.Show(error, this.c0ecb558eb083c33fbd5772779460c6a6, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                            MessageBox.Show(error, this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
                                             Process.Start("https://www.vendor-help.example/articles/migrate-mail-account");
                                         }
                                         
                                         else if ((ca028ccb767d0ae7edd988b9dacb4400b == 15)) {
                                             MessageBox.Show("Your mail server doesn\'t support IMAP emails.Hence Conversion Session is ended here" +
-".Would you like to see other methods to proceed with this server mailbox ?", this.c0ecb558eb083c33fbd5772779460c6a6, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+".Would you like to see other methods to proceed with this server mailbox ?", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
                                             Process.Start("https://www.vendor-help.example/articles/access-imap-server");
                                         }
                                         
@@ -150,7 +154,7 @@ namespace PSTConverterWizard {
                                                     || ((ca028ccb767d0ae7edd988b9dacb4400b == 30) 
                                                     || (ca028ccb767d0ae7edd988b9dacb4400b == 27)))) {
                                             MessageBox.Show("Entered username or password could be incorrect.Please try again with correct a" +
-"ccount credentials.", this.c0ecb558eb083c33fbd5772779460c6a6, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+"ccount credentials.", this.c0ecb558eb083c33fbd5772779460c6a6, val, MessageBoxIcon.Warning);
                                         }
                                         
                                         // A failed folder creation ends the whole run, not just
